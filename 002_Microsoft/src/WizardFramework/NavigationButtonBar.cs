@@ -230,4 +230,15 @@ namespace Microsoft.WizardFramework
         }
         #endregion
     }
+
+    /// <summary>
+    /// The buttons of the navigation bar.
+    /// </summary>
+    public enum ButtonType
+    {
+        Previous,
+        Next,
+        Finish,
+        Cancel
+    }
 }

@@ -709,4 +709,14 @@ namespace Microsoft.WizardFramework
         }
     }
   }
+
+  /// <summary>
+  /// Which orientation panel steps can be clicked: all of them, the ones reached so far, or none.
+  /// </summary>
+  public enum OrientationPanelStepMode
+  {
+    Automatic,
+    SelectedOnly,
+    AllDisabled
+  }
 }

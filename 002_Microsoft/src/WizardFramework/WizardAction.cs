@@ -279,4 +279,16 @@ namespace Microsoft.WizardFramework
 
         #endregion
     }
+
+    /// <summary>
+    /// The status of a wizard action.
+    /// </summary>
+    public enum WizardActionStatus
+    {
+        NotStarted,
+        Incomplete,
+        Complete,
+        CompleteWithWarnings,
+        CompleteWithFailures
+    }
 }

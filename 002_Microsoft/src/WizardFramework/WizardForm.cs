@@ -2211,4 +2211,14 @@ namespace Microsoft.WizardFramework
     }
     #endregion
   }
+
+  /// <summary>
+  /// How the title bar shows the step: the plain title, the step number, or the step of all steps.
+  /// </summary>
+  public enum TitleType
+  {
+    None,
+    Number,
+    NumberOfN
+  }
 }

@@ -6,6 +6,7 @@ namespace Microsoft.WizardFrameworkVS
 
     using Microsoft.VisualStudio.OLE.Interop;
     using Microsoft.VisualStudio.Shell.Interop;
+    using IOleServiceProvider = Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
 
     [ComVisible(false)]
     class NativeMethods

@@ -5,6 +5,11 @@ namespace Microsoft.WizardFrameworkVS
     using Properties;
 
     /// <summary>
+    /// Tells a listener, such as the engine, that the wizard inputs have changed.
+    /// </summary>
+    public delegate void WizardCallback(WizardInputs wi);
+
+    /// <summary>
     /// Abstract base class for all WizardEngine implementations.
     /// </summary>
     [ComVisible(false)]

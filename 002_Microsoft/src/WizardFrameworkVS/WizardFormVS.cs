@@ -9,10 +9,13 @@ namespace Microsoft.WizardFrameworkVS
 
     using Microsoft.VisualStudio.Shell.Interop;
     using Microsoft.VisualStudio.VSHelp;
+    using Microsoft.WizardFramework;
     using Microsoft.WizardFrameworkVS.Properties;
     using VSLangProj80;
 
     using Exception = System.Exception;
+    using Help = Microsoft.VisualStudio.VSHelp.Help;
+    using IOleServiceProvider = Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
     using VsWebSite;
 
     [ComVisible(false)]
