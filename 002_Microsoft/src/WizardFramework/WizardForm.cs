@@ -597,7 +597,7 @@ namespace Microsoft.WizardFramework
         catch
         {
           // rollback changes
-          _pageList.Remove(pageId);
+          _pageList.Remove(page.Id);
           throw;
         }
       }
@@ -733,7 +733,8 @@ namespace Microsoft.WizardFramework
       }
 
       // get the page, and ensure it's one we can remove
-      WizardPage page = _pages[pageId];
+      WizardPage page;
+      _pages.TryGetValue(pageId, out page);
 
       if (page == null)
       {
@@ -777,7 +778,7 @@ namespace Microsoft.WizardFramework
           _pages = null;
           _pageList = null;
         }
-        else if (!_pages.ContainsKey(_activePage.Id) && !_pages.ContainsKey(_activePage.TopMostPage.Id))
+        else if (_activePage != null && !_pages.ContainsKey(_activePage.Id) && !_pages.ContainsKey(_activePage.TopMostPage.Id))
         {
           // Activation falls back to the page that now holds the removed index, or to the new last
           // page when the removed one was at the end.
@@ -839,7 +840,7 @@ namespace Microsoft.WizardFramework
         // see if it is a sub page under the top-level page
         for (int i = 0; i < _pages.Count; i++)
         {
-          WizardPage page = _pages[_pageList[i]].GetSubPage(pageId);
+          WizardPage page = _pages[_pageList[i]].SubPageCount == 0 ? null : _pages[_pageList[i]].GetSubPage(pageId);
           if (page != null)
           {
             return page;

@@ -382,9 +382,8 @@ namespace Microsoft.WizardFramework
 				{
 					HasBranchParentPage = true;
 					// Reports true only when the nearest branch ancestor is the selected branch of
-					// its own parent; the comparison uses this page's id through the recursion
-					// below.
-					if (thePage.ParentPage != null && thePage.ParentPage.BranchPageId == _pageId)
+					// its own parent.
+					if (thePage.ParentPage != null && thePage.ParentPage.BranchPageId == thePage.Id)
 						return true;
 
 					return false;
@@ -690,11 +689,11 @@ namespace Microsoft.WizardFramework
 			if (_subPages.ContainsKey(pageId))
 				return _subPages[pageId];
 
-			// Recursion covers nested pages depth first; a lookup that finds nothing below returns
-			// null, but a child with no sub-pages throws through the empty-list check above.
+			// Recursion covers nested pages depth first, skipping children with no sub-pages; a
+			// lookup that finds nothing below returns null.
 			for (int i = 0; i < _subPages.Count; i++)
 			{
-				WizardPage wizPage = _subPages[_subPageList[i]].GetSubPage(pageId);
+				WizardPage wizPage = _subPages[_subPageList[i]].SubPageCount == 0 ? null : _subPages[_subPageList[i]].GetSubPage(pageId);
 				if (wizPage != null)
 					return wizPage;
 			}

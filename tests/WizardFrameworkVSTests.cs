@@ -1,0 +1,150 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using EnvDTE;
+using IdeStandIn;
+using Microsoft.WizardFramework;
+using Microsoft.WizardFrameworkVS;
+using Xunit;
+
+namespace Tests
+{
+    public class RecordingTask : WizardTask
+    {
+        public static List<string> Log = new List<string>();
+        public bool Done;
+        public override bool Finished => Done;
+        public override void Execute(WizardInputs wi) { Log.Add("execute " + wi.FindItem("Answer")); Done = true; }
+        public override void UndoTask(WizardInputs wi) { }
+        public override void OnListChanged(WizardInputs wi) { Log.Add("changed " + wi.FindItem("Answer")); }
+    }
+
+    public class TestEngine : WizardEngine
+    {
+        public TestEngine(WizardInputs wi)
+        {
+            RecordingTask task = new RecordingTask();
+            AddTask(task);
+            AddOnListChanged(task);
+        }
+
+        public override void OnListChanged(WizardInputs wi)
+        {
+            foreach (WizardTask task in registeredTasks)
+            {
+                task.OnListChanged(wi);
+            }
+        }
+    }
+
+    public class TestInitializer
+    {
+        public TestInitializer(WizardInputs wi)
+        {
+            object[] custom = (object[])wi.FindItem(Generic.wiTaskName, Generic.wiCustomParams);
+            if (Array.IndexOf(custom, "Stop=yes") >= 0)
+            {
+                wi.EditItem(Generic.wiTaskName, Generic.wiWizardInitialized, wizardResult.wizardResultCancel);
+            }
+        }
+    }
+
+    public class TestUI : WizardForm
+    {
+        public static DialogResult Answer;
+        public static int Shown;
+
+        public TestUI(WizardInputs wi)
+        {
+            AddPage(new WizardPage(this) { Id = "only" });
+            base.Shown += (s, e) =>
+            {
+                Shown++;
+                wi.AddItem("Answer", "42");
+                ((WizardCallback)wi.FindItem(Generic.wiTaskName, Generic.wiWizardCallback))(wi);
+                wi.EditItem(Generic.wiTaskName, Generic.wiResult, Answer);
+                Close();
+            };
+        }
+    }
+
+    public class WizardFrameworkVSTests
+    {
+        static wizardResult Run(DialogResult answer, params object[] extra)
+        {
+            RecordingTask.Log.Clear();
+            TestUI.Answer = answer;
+            List<object> custom = new List<object> { "Initializer=Tests.TestInitializer", "InitializerAssemblyName=Tests", "Engine=Tests.TestEngine", "EngineAssemblyName=Tests", "UI=Tests.TestUI", "UIAssemblyName=Tests", "ProjectType=WinForm" };
+            custom.AddRange(extra);
+            object[] context = new object[0];
+            object[] customParams = custom.ToArray();
+            wizardResult result = wizardResult.wizardResultFailure;
+            IDTWizard wizard = new WizardManager();
+            wizard.Execute(new StandInDte(null), 0, ref context, ref customParams, ref result);
+            return result;
+        }
+
+        [Fact]
+        public void ManagerRunsUIThenEngineOnlyWhenTheUserFinishes()
+        {
+            Assert.Equal(wizardResult.wizardResultSuccess, Run(DialogResult.OK));
+            Assert.Equal(new[] { "changed 42", "execute 42" }, RecordingTask.Log);
+
+            Assert.Equal(wizardResult.wizardResultSuccess, Run(DialogResult.Cancel));
+            Assert.Equal(new[] { "changed 42" }, RecordingTask.Log);
+
+            int shown = TestUI.Shown;
+            Assert.Equal(wizardResult.wizardResultCancel, Run(DialogResult.OK, "Stop=yes"));
+            Assert.Empty(RecordingTask.Log);
+            Assert.Equal(shown, TestUI.Shown);
+        }
+
+        [Fact]
+        public void ManagerNeedsAnEngine()
+        {
+            object[] context = new object[0];
+            object[] custom = { "UI=Tests.TestUI", "UIAssemblyName=Tests" };
+            wizardResult result = wizardResult.wizardResultFailure;
+            Assert.Throws<NullReferenceException>(() => new WizardManager().Execute(new StandInDte(null), 0, ref context, ref custom, ref result));
+        }
+
+        [Fact]
+        public void InputsKeepNameValuePairsPerTask()
+        {
+            WizardInputs wi = new WizardInputs();
+            wi.AddItem("Global", "Name", "a");
+            wi.AddItem("Name", "default");
+            Assert.Equal("a", wi.FindItem("Global", "Name"));
+            Assert.Equal("default", wi.FindItem("Name"));
+            Assert.Contains("Name", Assert.Throws<InvalidOperationException>(() => wi.AddItem("Global", "Name", "b")).Message);
+
+            wi.EditItem("Global", "Name", "b");
+            wi.AddEditItem("Global", "Other", 1);
+            wi.AddEditItem("Global", "Other", 2);
+            Assert.Equal("b", wi.FindItem("Global", "Name"));
+            Assert.Equal(2, wi.FindItem("Global", "Other"));
+            Assert.Throws<InvalidOperationException>(() => wi.EditItem("Global", "Missing", 1));
+            Assert.Contains("Nowhere", Assert.Throws<NullReferenceException>(() => wi.EditItem("Nowhere", "Name", 1)).Message);
+
+            wi.CurrentTask = "Global";
+            Assert.Equal("b", wi.FindItem("Name"));
+            wi.RemoveItem("Name");
+            Assert.Null(wi.FindItem("Name"));
+            Assert.Null(wi.GetTaskItemEnumerator("Nowhere"));
+        }
+
+        [Fact]
+        public void EngineRunsOnlyUnfinishedTasks()
+        {
+            RecordingTask.Log.Clear();
+            WizardInputs wi = new WizardInputs();
+            TestEngine engine = new TestEngine(wi);
+            Assert.True(engine.TasksRegistered);
+            engine.Execute(wi);
+            engine.Execute(wi);
+            Assert.Equal(new[] { "execute " }, RecordingTask.Log);
+            engine.OnListChanged(wi);
+            Assert.Equal("changed ", RecordingTask.Log[1]);
+        }
+    }
+}
