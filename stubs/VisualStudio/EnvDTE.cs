@@ -65,6 +65,7 @@ namespace EnvDTE
         string Kind { get; }
         object Object { get; }
         ProjectItems ProjectItems { get; }
+        Project ContainingProject { get; }
         string get_FileNames(short index);
     }
 

@@ -2191,7 +2191,7 @@ namespace Microsoft.WizardFramework
       // 
       this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
       this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-      this.AutoSize = true;
+      this.AutoSize = false;
       this.ClientSize = new System.Drawing.Size(669, 425);
       this.Controls.Add(this._orientationPanelBorderLine);
       this.Controls.Add(this._pagePanel);

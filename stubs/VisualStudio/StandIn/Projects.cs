@@ -113,7 +113,7 @@ namespace IdeStandIn
                     FolderItem(parent, parts[parts.Length - 1], fullPath);
                     continue;
                 }
-                StandInItem item = new StandInItem(parts[parts.Length - 1], StandInItem.PhysicalFileKind, fullPath);
+                StandInItem item = new StandInItem(this, parts[parts.Length - 1], StandInItem.PhysicalFileKind, fullPath);
                 files.Add(item);
                 ((StandInList<ProjectItem>)parent).Add(item);
                 string dependentUpon = Metadata(element, "DependentUpon");
@@ -188,12 +188,12 @@ namespace IdeStandIn
             return child == null ? (string)element.Attribute(name) : child.Value;
         }
 
-        static StandInItem FolderItem(ProjectItems parent, string name, string path)
+        StandInItem FolderItem(ProjectItems parent, string name, string path)
         {
             StandInItem folder = parent.Cast<StandInItem>().FirstOrDefault(i => i.Kind == StandInItem.PhysicalFolderKind && i.Name == name);
             if (folder == null)
             {
-                folder = new StandInItem(name, StandInItem.PhysicalFolderKind, path.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar);
+                folder = new StandInItem(this, name, StandInItem.PhysicalFolderKind, path.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar);
                 ((StandInList<ProjectItem>)parent).Add(folder);
             }
             return folder;
@@ -212,13 +212,13 @@ namespace IdeStandIn
         {
             foreach (string directory in Directory.GetDirectories(folder).OrderBy(d => d))
             {
-                StandInItem item = new StandInItem(Path.GetFileName(directory), StandInItem.PhysicalFolderKind, directory + Path.DirectorySeparatorChar);
+                StandInItem item = new StandInItem(this, Path.GetFileName(directory), StandInItem.PhysicalFolderKind, directory + Path.DirectorySeparatorChar);
                 into.Add(item);
                 AddFolderFiles(directory, item.Children);
             }
             foreach (string file in Directory.GetFiles(folder).OrderBy(f => f))
             {
-                StandInItem item = new StandInItem(Path.GetFileName(file), StandInItem.PhysicalFileKind, file);
+                StandInItem item = new StandInItem(this, Path.GetFileName(file), StandInItem.PhysicalFileKind, file);
                 item.Object = new StandInWebItem();
                 files.Add(item);
                 into.Add(item);
@@ -236,8 +236,9 @@ namespace IdeStandIn
         public const string PhysicalFileKind = "{6BB5F8EE-4483-11D3-8BCF-00C04F8EC28C}";
         public const string PhysicalFolderKind = "{6BB5F8EF-4483-11D3-8BCF-00C04F8EC28C}";
 
-        public StandInItem(string name, string kind, string path)
+        public StandInItem(Project project, string name, string kind, string path)
         {
+            ContainingProject = project;
             Name = name;
             Kind = kind;
             Path = path;
@@ -246,6 +247,7 @@ namespace IdeStandIn
         public string Name { get; }
         public string Kind { get; }
         public string Path { get; }
+        public Project ContainingProject { get; }
         public object Object { get; set; }
         public StandInList<ProjectItem> Children { get; } = new StandInList<ProjectItem>();
         public ProjectItems ProjectItems => Children;

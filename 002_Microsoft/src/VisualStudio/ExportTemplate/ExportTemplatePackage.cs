@@ -66,7 +66,7 @@ namespace Microsoft.VisualStudio.ExportTemplate
         public ExportTemplatePackage()
         {
             // Runs in the constructor, before the package is sited, so GetService here may return
-            // null and the menu command gets a null service.
+            // null; the menu command is registered once the package is sited (IntializeMenus).
             Application.EnableVisualStyles();
             IServiceContainer serviceContainer = GetService(typeof(IServiceContainer)) as IServiceContainer;
 
@@ -80,9 +80,6 @@ namespace Microsoft.VisualStudio.ExportTemplate
                     servicesHashtable.Add(services[index].ServiceInterfaceType, services[index]);
                 }
             }
-            // Registers the menu command; ExportTemplateWizard swallows exceptions, so a null
-            // service leaves the command unregistered silently.
-            new ExportTemplateWizard.ExportTemplateWizard((IMenuCommandService)GetService(typeof(IMenuCommandService)));
         }
         #endregion
 
@@ -362,7 +359,7 @@ namespace Microsoft.VisualStudio.ExportTemplate
             // Set Instance
             staticPackage = this;
 
-            // Only fetches the menu service; the command itself is registered in the constructor.
+            // Registers the Export Template command with the IDE's menu command service.
             IntializeMenus();
         }
 
@@ -375,6 +372,9 @@ namespace Microsoft.VisualStudio.ExportTemplate
             try
             {
                 IMenuCommandService mcs = (IMenuCommandService)StaticGetService(typeof(IMenuCommandService));
+                // ExportTemplateWizard swallows exceptions, so a null service leaves the command
+                // unregistered silently.
+                new ExportTemplateWizard.ExportTemplateWizard(mcs);
             }
             catch (Exception)
             {
