@@ -47,6 +47,24 @@ namespace Tests
             return string.Join(",", panel.Controls.Cast<Control>().Select(c => c.Text + (c.Enabled ? "" : "-")));
         }
 
+        /// <summary>Answers the next message box that opens over the form, and returns its title.</summary>
+        internal static Func<string> Answer(Form form, DialogResult answer)
+        {
+            string title = null;
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
+                {
+                    title = box.Text;
+                    box.DialogResult = answer;
+                    timer.Dispose();
+                }
+            };
+            timer.Start();
+            return () => title;
+        }
+
         internal static void Pump(Func<bool> until)
         {
             for (int i = 0; i < 200 && !until(); i++)
@@ -105,6 +123,7 @@ namespace Tests
             WizardForm modeless = Build(out c);
             modeless.StartModeless(null);
             Assert.True(modeless.Visible);
+            Assert.True(modeless.Width >= modeless.WizardFormMinSize.Width);
             Assert.Equal("A", modeless.ActivePage.Id);
             modeless.Close();
         }
@@ -138,16 +157,7 @@ namespace Tests
 
             // With a confirmation, answering No keeps the wizard open.
             form.DisplayConfirmation = true;
-            Timer answer = new Timer { Interval = 200 };
-            answer.Tick += (s, e) =>
-            {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
-                {
-                    box.DialogResult = DialogResult.No;
-                    answer.Stop();
-                }
-            };
-            answer.Start();
+            Answer(form, DialogResult.No);
             form.OnCancel();
             Assert.True(form.Visible);
             form.DisplayConfirmation = false;
