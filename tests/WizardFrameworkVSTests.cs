@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using EnvDTE;
 using IdeStandIn;
@@ -106,6 +109,47 @@ namespace Tests
             object[] custom = { "UI=Tests.TestUI", "UIAssemblyName=Tests" };
             wizardResult result = wizardResult.wizardResultFailure;
             Assert.Throws<NullReferenceException>(() => new WizardManager().Execute(new StandInDte(null), 0, ref context, ref custom, ref result));
+        }
+
+        [Fact]
+        public void FormTakesTheIdesOwnerWindowColoursFontAndHelp()
+        {
+            StandInDte dte = new StandInDte(null);
+            using (Form ide = new Form())
+            {
+                dte.UIShell.OwnerWindow = ide.Handle;
+                WizardFormVS form = new WizardFormVS();
+                form.AddPage(new WizardPage(form) { Id = "A", HelpKeyword = "page.help" });
+                bool modelessOff = false;
+                Form owner = null;
+                Color back = Color.Empty;
+                Font font = null;
+                StringWriter help = new StringWriter();
+                form.Shown += (s, e) =>
+                {
+                    modelessOff = !dte.UIShell.ModelessEnabled;
+                    owner = form.Owner;
+                    back = WizardFrameworkTests.Find(form, "_navPanel").BackColor;
+                    font = WizardFrameworkTests.Find(form, "_headlineLabel").Font;
+                    TextWriter console = Console.Out;
+                    Console.SetOut(help);
+                    typeof(Control).GetMethod("OnHelpRequested", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { new HelpEventArgs(Point.Empty) });
+                    Console.SetOut(console);
+                    form.Close();
+                };
+                object[] context = new object[0], custom = new object[0];
+                wizardResult result = wizardResult.wizardResultSuccess;
+                ((IDTWizard)form).Execute(dte, 0, ref context, ref custom, ref result);
+
+                Assert.True(modelessOff);
+                Assert.True(dte.UIShell.ModelessEnabled);
+                Assert.Same(ide, owner);
+                Assert.Equal(SystemColors.GrayText.ToArgb(), back.ToArgb());
+                Assert.Equal(SystemFonts.DialogFont.Name, font.Name);
+                Assert.Equal(GraphicsUnit.Pixel, font.Unit);
+                Assert.Equal(Math.Round(SystemFonts.DialogFont.SizeInPoints * 96 / 72), font.Size);
+                Assert.Contains("page.help", help.ToString());
+            }
         }
 
         [Fact]
