@@ -202,6 +202,56 @@ namespace Tests
             });
         }
 
+        /// <summary>Answers the IDE's open-file dialog, when it opens, with a file or with Cancel.</summary>
+        static Func<string> AnswerFileDialog(string file)
+        {
+            string seen = null;
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Select an image");
+                if (dialog != null)
+                {
+                    timer.Dispose();
+                    try
+                    {
+                        ComboBox[] boxes = dialog.Controls.OfType<ComboBox>().ToArray();
+                        ComboBox fileName = boxes.Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
+                        seen = string.Join("|", boxes.Where(c => c != fileName).Select(c => c.Text));
+                        fileName.Text = file;
+                        dialog.Controls.OfType<Button>().First(b => b.Text == (file == null ? "Cancel" : "Open")).PerformClick();
+                    }
+                    finally
+                    {
+                        dialog.Close();
+                    }
+                }
+            };
+            timer.Start();
+            return () => seen;
+        }
+
+        [Fact]
+        public void OptionsPageBrowsesForImagesThroughTheIde()
+        {
+            RunCommand(Ide("App/App.csproj"), form =>
+            {
+                WizardForm wizard = (WizardForm)form;
+                wizard.OnNext();
+                string image = Path.Combine(SampleProjects.Root, "icon.png");
+                File.WriteAllBytes(image, new byte[] { 137, 80, 78, 71 });
+                Func<string> seen = AnswerFileDialog(image);
+                Find<Button>(form, "btnBrowseIcon").PerformClick();
+                Assert.Equal("Image files (*.ico;*.bmp;*.png;*.jpg;*.gif)|ide", seen());
+                Assert.Equal(image, Find<TextBox>(form, "txtTemplateIcon").Text);
+                Assert.Equal(image, wizard.GetUserData("IconPath"));
+
+                AnswerFileDialog(null);
+                Find<Button>(form, "btnBrowsePreviewImage").PerformClick();
+                Assert.Equal("", Find<TextBox>(form, "txtPreviewImage").Text);
+            });
+        }
+
         [Fact]
         public void PackageHelpersAnswerFromTheIdeOnlyWhileSited()
         {

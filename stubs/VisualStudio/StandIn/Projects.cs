@@ -160,9 +160,10 @@ namespace IdeStandIn
 
         public int GetProperty(uint itemid, int propid, out object pvar)
         {
-            // This stand-in keeps no per-item properties.
-            pvar = null;
-            return VSConstants.E_NOTIMPL;
+            // A project file excludes none of its items from export (property -2091); the
+            // stand-in keeps no other property.
+            pvar = false;
+            return propid == -2091 && itemid >= 1 && itemid <= files.Count ? VSConstants.S_OK : VSConstants.E_NOTIMPL;
         }
 
         public int IsDocumentInProject(string pszMkDocument, out int pfFound, VSDOCUMENTPRIORITY[] pdwPriority, out uint pitemid)
