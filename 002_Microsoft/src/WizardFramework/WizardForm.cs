@@ -840,7 +840,7 @@ namespace Microsoft.WizardFramework
         // see if it is a sub page under the top-level page
         for (int i = 0; i < _pages.Count; i++)
         {
-          WizardPage page = _pages[_pageList[i]].SubPageCount == 0 ? null : _pages[_pageList[i]].GetSubPage(pageId);
+          WizardPage page = _pages[_pageList[i]].FindSubPage(pageId);
           if (page != null)
           {
             return page;

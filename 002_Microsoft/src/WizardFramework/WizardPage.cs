@@ -693,12 +693,20 @@ namespace Microsoft.WizardFramework
 			// lookup that finds nothing below returns null.
 			for (int i = 0; i < _subPages.Count; i++)
 			{
-				WizardPage wizPage = _subPages[_subPageList[i]].SubPageCount == 0 ? null : _subPages[_subPageList[i]].GetSubPage(pageId);
+				WizardPage wizPage = _subPages[_subPageList[i]].FindSubPage(pageId);
 				if (wizPage != null)
 					return wizPage;
 			}
 
 			return null;
+		}
+
+		/// <summary>
+		/// Looks a page up among the sub-pages at any depth; null when this page has none.
+		/// </summary>
+		internal WizardPage FindSubPage(string pageId)
+		{
+			return SubPageCount == 0 ? null : GetSubPage(pageId);
 		}
 
 		public WizardPage GetSubPage(int index)
