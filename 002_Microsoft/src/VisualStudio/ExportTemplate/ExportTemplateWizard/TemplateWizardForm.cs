@@ -218,7 +218,7 @@ namespace Microsoft.VisualStudio.ExportTemplate.ExportTemplateWizard
 			{
 				return bytes;
 			}
-			string text = File.ReadAllText(path);
+			string text = new StreamReader(new MemoryStream(bytes)).ReadToEnd();
 			foreach (KeyValuePair<string, string> replacement in replacements.Where(r => !String.IsNullOrEmpty(r.Key)))
 			{
 				text = Regex.Replace(text, @"\b" + Regex.Escape(replacement.Key) + @"\b", replacement.Value.Replace("$", "$$"));
