@@ -213,9 +213,7 @@ namespace IdeStandIn
         {
             foreach (string directory in Directory.GetDirectories(folder).OrderBy(d => d))
             {
-                StandInItem item = new StandInItem(this, Path.GetFileName(directory), StandInItem.PhysicalFolderKind, directory + Path.DirectorySeparatorChar);
-                into.Add(item);
-                AddFolderFiles(directory, item.Children);
+                AddFolderFiles(directory, FolderItem(into, Path.GetFileName(directory), directory).Children);
             }
             foreach (string file in Directory.GetFiles(folder).OrderBy(f => f))
             {
