@@ -89,7 +89,7 @@ namespace Tests
             BranchPage br2 = new BranchPage(form, c) { Id = "BR2" };
             c.AddSubPage(br1);
             c.AddSubPage(br2);
-            br1.AddSubPage(new ActionPage(form, br1, "X1", "Do X"));
+            br1.AddSubPage(new ActionPage(form, br1, "X1", @"Do X in C:\{x}"));
             br2.AddSubPage(new ActionPage(form, br2, "Y1", "Do Y"));
             br2.AddSubPage(new WizardPage(form, br2) { Id = "Y2", StepTitle = "Y2" });
             form.AddPage(new SummaryPage(form));
@@ -114,6 +114,21 @@ namespace Tests
             Assert.Equal(4, form.PageCount);
             Assert.Equal("Y2", form.GetPage("Y2").Id);
             Assert.Equal("A,B,B1,B2,C,X1,Summary", Steps(form));
+
+            // A page inserted with its sub-pages, nested ones too, gets their steps in order.
+            WizardPage Page(string id, params WizardPage[] subPages)
+            {
+                WizardPage page = new WizardPage(form) { Id = id, StepTitle = id };
+                foreach (WizardPage subPage in subPages)
+                {
+                    page.AddSubPage(subPage);
+                }
+                return page;
+            }
+            form.InsertPageBefore("C", Page("Q", Page("Q1"), Page("Q2")));
+            form.InsertPageAfter("SummaryPage", Page("P", Page("P1", Page("P1a", Page("P1a1")), Page("P1b")), Page("P2")));
+            Assert.Equal("A,B,B1,B2,Q,Q1,Q2,C,X1,Summary,P,P1,P1a,P1a1,P1b,P2", Steps(form));
+            new WizardPage().Logo = new System.Drawing.Bitmap(1, 1);
 
             bool shown = false;
             form.Shown += (s, e) => { shown = true; form.OnCancel(); };
@@ -188,13 +203,22 @@ namespace Tests
             c.OnBranchChange("BR1");
             form.AddPage(new WorkPage(form, null));
             form.AddPage(new ConfirmationPage(form));
+
+            // A finite progress page starts at its StartStep and moves its bar with the count.
+            FiniteProgressPage finite = new FiniteProgressPage(form) { StartStep = 10 };
+            finite.OnActivated();
+            finite.NextStep();
+            finite.NextStep();
+            Assert.Equal(20, finite.CurrentStep);
+            Assert.Equal(20, ((ProgressBar)Find(finite, "_progressBar")).Value);
+
             form.StartModeless(null);
             form.GotoPage("X1");
             form.OnFinish();
             Assert.Equal("SummaryPage", form.ActivePage.Id);
             string summary = Find(form, "_rtActionBox").Text;
             Assert.Contains("Do A", summary);
-            Assert.Contains("Do X", summary);
+            Assert.Contains(@"Do X in C:\{x}", summary);
             Assert.DoesNotContain("Do Y", summary);
 
             form.OnFinish();
@@ -235,7 +259,7 @@ namespace Tests
             page.InfoRTBoxText = "Note";
             form.StartModeless(null);
             Assert.True(page.InfoPanelVisible());
-            Assert.Equal("\tNote", page.InfoRTBoxText);
+            Assert.Equal("Note", page.InfoRTBoxText);
             form.Close();
         }
 

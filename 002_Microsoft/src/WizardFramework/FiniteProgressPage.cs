@@ -37,10 +37,9 @@ namespace Microsoft.WizardFramework
 
 		public override void Start()
 		{
-			// Start resets the count to zero, not to StartStep. If StartStep is above 0, setting
-			// the bar Value to 0 falls outside its Minimum.
-			_currentStep = 0;
-			this._progressBar.Value = 0;
+			// Start resets the count and the bar to StartStep, the bar's Minimum.
+			_currentStep = _startStep;
+			this._progressBar.Value = _startStep;
 			base.Start();
 		}
 
@@ -92,6 +91,8 @@ namespace Microsoft.WizardFramework
 			set
 			{
 				_currentStep = value;
+				// The bar shows the step within its range; the count itself is not clamped.
+				this._progressBar.Value = System.Math.Min(System.Math.Max(value, this._progressBar.Minimum), this._progressBar.Maximum);
 			}
 		}
 
@@ -155,6 +156,7 @@ namespace Microsoft.WizardFramework
 			this._progressBar.Location = new System.Drawing.Point(0, 24);
 			this._progressBar.Name = "_progressBar";
 			this._progressBar.Size = new System.Drawing.Size(500, 23);
+			this._progressBar.Step = _stepIncrement;
 			this._progressBar.TabIndex = 1;
 
 			

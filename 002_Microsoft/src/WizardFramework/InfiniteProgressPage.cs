@@ -55,7 +55,8 @@ namespace Microsoft.WizardFramework
 
 		void animatedPicture_Paint(object sender, PaintEventArgs e) {
 			// The drawing uses imageAttr, which renders pure magenta (255, 0, 255) as transparent.
-			Rectangle r = new Rectangle(_animatedPicture.Left, _animatedPicture.Top, _animatedPicture.Right, _animatedPicture.Bottom);
+			// The picture box's own graphics start at its top-left corner, not at its place on the page.
+			Rectangle r = new Rectangle(0, 0, _animatedPicture.Width, _animatedPicture.Height);
 			e.Graphics.DrawImage(_animatedPicture.Image, r, 0, 0, _animatedPicture.Right - _animatedPicture.Left, _animatedPicture.Bottom -_animatedPicture.Top, GraphicsUnit.Pixel, imageAttr);
 		}
 
@@ -127,6 +128,11 @@ namespace Microsoft.WizardFramework
 				if (components != null)
 				{
 					components.Dispose();
+				}
+
+				if (imageAttr != null)
+				{
+					imageAttr.Dispose();
 				}
 			}
 			base.Dispose(disposing);

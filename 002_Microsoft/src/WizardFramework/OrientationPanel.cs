@@ -221,6 +221,7 @@ namespace Microsoft.WizardFramework
       }
 
       WizardPage subPage = null;
+      int stepCount = Controls.Count;
       for (int i = 0; i < page.SubPageCount; i++)
       {
         subPage = page.GetSubPage(i);
@@ -239,8 +240,9 @@ namespace Microsoft.WizardFramework
         }
         else
         {
-            // Sub-pages are placed directly after the parent's step, at index + i + 1.
-            InsertStepAt(index + i + 1, subPage);
+            // Each sub-page is placed below the parent's step and the steps added before it,
+            // the earlier sub-pages' own sub-pages included.
+            InsertStepAt(index + 1 + Controls.Count - stepCount, subPage);
         }
       }
 
@@ -272,9 +274,10 @@ namespace Microsoft.WizardFramework
 
             WizardPage subPage = null;
             int errorsCount = 0;
-            for (; i < newPage.SubPageCount; i++)
+            int stepCount = Controls.Count;
+            for (int subIndex = 0; subIndex < newPage.SubPageCount; subIndex++)
             {
-                subPage = newPage.GetSubPage(i);
+                subPage = newPage.GetSubPage(subIndex);
 
                 // Branch page control behavior
                 if (typeof(BranchPage) == subPage.GetType())
@@ -289,7 +292,7 @@ namespace Microsoft.WizardFramework
                     }
                 }
                 else
-                    InsertStepAt(i + errorsCount + 2, subPage);
+                    InsertStepAt(i + errorsCount + 2 + Controls.Count - stepCount, subPage);
             }
 
             return true;
@@ -320,9 +323,10 @@ namespace Microsoft.WizardFramework
 
             WizardPage subPage = null;
             int errorsCount = 0;
-            for (; i < newPage.SubPageCount; i++)
+            int stepCount = Controls.Count;
+            for (int subIndex = 0; subIndex < newPage.SubPageCount; subIndex++)
             {
-                subPage = newPage.GetSubPage(i);
+                subPage = newPage.GetSubPage(subIndex);
                 if (typeof(BranchPage) == subPage.GetType())
                 {
                     if (newPage.BranchPageId != subPage.Id)
@@ -335,7 +339,7 @@ namespace Microsoft.WizardFramework
                     }
                 }
                 else
-                    InsertStepAt(i + errorsCount + 1, subPage);
+                    InsertStepAt(i + errorsCount + 1 + Controls.Count - stepCount, subPage);
             }
 
             return true;
@@ -470,6 +474,7 @@ namespace Microsoft.WizardFramework
     // height of the button within resizeControls()
     protected override void OnFontChanged(EventArgs e)
     {
+      base.OnFontChanged(e);
       ResizeControls();
     }
 

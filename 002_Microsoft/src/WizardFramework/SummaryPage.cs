@@ -102,15 +102,19 @@ namespace Microsoft.WizardFramework
                     // page keep the same depth regardless of the line before.
                     _rtfText = _rtfText.Append(string.Format(CultureInfo.CurrentCulture, Properties.Resources.RtfIndentation, lineIndentation));
 
+                    // Backslashes and braces in the title, as in a file path, are escaped so that
+                    // they show as text and not as RTF control words or groups.
+                    string title = action.Title.Replace(@"\", @"\\").Replace("{", @"\{").Replace("}", @"\}");
+
                     if (action.IsGroup)
                     {
                         // Bold is turned off again after the title so that it does not carry over
                         // to later lines.
-                        _rtfText = _rtfText.Append(Properties.Resources.RtfBold + action.Title + Properties.Resources.RtfUnbold);
+                        _rtfText = _rtfText.Append(Properties.Resources.RtfBold + title + Properties.Resources.RtfUnbold);
                     }
                     else
                     {
-                        _rtfText = _rtfText.Append(action.Title);
+                        _rtfText = _rtfText.Append(title);
                     }
 
                     _rtfText = _rtfText.Append(Properties.Resources.RtfPara);

@@ -655,7 +655,7 @@ namespace Microsoft.WizardFramework
         }
 
         // you cannot insert a top level page before/after the confirmation page
-        if (page.GetType() == typeof(ConfirmationPage) && index < _pageList.Count)
+        if (page.GetType() == typeof(ConfirmationPage) && index < _pageList.Count - 1)
         {
           ThrowException(Properties.Resources.ConfirmationPageNoAfterPage);
         }

@@ -86,9 +86,9 @@ namespace Microsoft.WizardFramework
         public string InfoRTBoxText
         {
             // A tab is put in front so the text clears the 16x16 icon placed at the same corner;
-            // the getter returns that tab too, so reading and writing back adds another.
+            // the getter leaves that tab out, so reading and writing back keeps the text.
             set { _infoRTBox.Text = '\t' + value; }
-            get { return _infoRTBox.Text; }
+            get { return _infoRTBox.Text.StartsWith("\t") ? _infoRTBox.Text.Substring(1) : _infoRTBox.Text; }
         }
 
         public System.Drawing.Size InfoRTBoxSize
@@ -97,8 +97,8 @@ namespace Microsoft.WizardFramework
             {
                 _infoRTBox.Size = value;
                 // The disabled text box sits one pixel outside the rich text box on each side to
-                // draw its border; 500x44 here gives 498x42, the inverse of the designer sizes.
-                _infoDummyBox.Size = new Size(value.Width - 2, value.Height - 2);
+                // draw its border; 500x44 here gives 502x46, as the designer sizes do.
+                _infoDummyBox.Size = new Size(value.Width + 2, value.Height + 2);
             }
             get { return _infoRTBox.Size; }
         }
@@ -210,9 +210,8 @@ namespace Microsoft.WizardFramework
             set
             {
                 _logo = value;
-                // Wizard is not null-checked here, unlike Headline, so this throws for a page
-                // built without a wizard.
-                if(Wizard.ActivePage == this)
+                // A page built without a wizard only keeps the logo, as Headline keeps its text.
+                if(Wizard != null && Wizard.ActivePage == this)
                     Wizard.RefreshPageLogo();
             }
             get { return _logo; }
@@ -954,6 +953,7 @@ namespace Microsoft.WizardFramework
             if (_subPages == null || _subPages.Count == 0)
 				WizardForm.ThrowException(Resources.NoBranchPage, Id);
 
+			string previousBranchPageId = _branchPageId;
 			try
 			{
 				// The cast throws InvalidCastException when the id names a non-branch sub-page,
@@ -985,10 +985,9 @@ namespace Microsoft.WizardFramework
 			}
 			catch
 			{
-				// On any failure the selection is cleared to null rather than restored, so no
-				// branch counts as selected and the next call with any id passes the equality
-				// check at the top.
-				_branchPageId = null;
+				// On any failure the earlier selection is restored, so the next change still
+				// removes the steps of the branch that is shown.
+				_branchPageId = previousBranchPageId;
 				throw;
 			}
 		}
