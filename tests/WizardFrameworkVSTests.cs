@@ -93,8 +93,16 @@ namespace Tests
             Assert.Equal(wizardResult.wizardResultSuccess, Run(DialogResult.OK));
             Assert.Equal(new[] { "changed 42", "execute 42" }, RecordingTask.Log);
 
-            Assert.Equal(wizardResult.wizardResultSuccess, Run(DialogResult.Cancel));
+            Assert.Equal(wizardResult.wizardResultCancel, Run(DialogResult.Cancel));
             Assert.Equal(new[] { "changed 42" }, RecordingTask.Log);
+
+            // A full assembly name holds '=' signs; a UI in the initializer's assembly is found
+            // after an engine from another assembly.
+            Assert.Equal(wizardResult.wizardResultSuccess, Run(DialogResult.OK, "EngineAssemblyName=" + typeof(TestEngine).Assembly.FullName));
+            Assert.Equal(new[] { "changed 42", "execute 42" }, RecordingTask.Log);
+            int shownBefore = TestUI.Shown;
+            Assert.Equal(wizardResult.wizardResultCancel, Run(DialogResult.Cancel, "Engine=WizardExample.ExampleEngine", "EngineAssemblyName=WizardExample"));
+            Assert.Equal(shownBefore + 1, TestUI.Shown);
 
             int shown = TestUI.Shown;
             Assert.Equal(wizardResult.wizardResultCancel, Run(DialogResult.OK, "Stop=yes"));
@@ -109,6 +117,13 @@ namespace Tests
             object[] custom = { "UI=Tests.TestUI", "UIAssemblyName=Tests" };
             wizardResult result = wizardResult.wizardResultFailure;
             Assert.Throws<NullReferenceException>(() => new WizardManager().Execute(new StandInDte(null), 0, ref context, ref custom, ref result));
+
+            // With no UI nothing reports OK: the engine does not run and the IDE hears of a cancel.
+            custom = new object[] { "Engine=Tests.TestEngine", "EngineAssemblyName=Tests" };
+            RecordingTask.Log.Clear();
+            new WizardManager().Execute(new StandInDte(null), 0, ref context, ref custom, ref result);
+            Assert.Equal(wizardResult.wizardResultCancel, result);
+            Assert.Empty(RecordingTask.Log);
         }
 
         [Fact]

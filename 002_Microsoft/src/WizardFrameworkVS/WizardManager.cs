@@ -67,9 +67,9 @@ namespace Microsoft.WizardFrameworkVS
                 // sets engine to "My.EngineType".
                 param = enumerator.Current.ToString();	// Get the param value pair.
                 // A parameter with no '=' leaves paramPair one element long, so paramPair[1]
-                // throws for a recognised key; extra '=' signs split off and drop the rest of the
-                // value.
-                paramPair = param.Split( splitChar );	// Split it on the '='.
+                // throws for a recognised key; only the first '=' splits, so a value keeps its own
+                // '=' signs, as a full assembly name has.
+                paramPair = param.Split( splitChar, 2 );	// Split it on the first '='.
                                                             
                 if ( System.String.Equals( paramPair[0], "Engine", 
                     System.StringComparison.OrdinalIgnoreCase ) )
@@ -183,7 +183,7 @@ namespace Microsoft.WizardFrameworkVS
             if (engineAssemblyName != null && engine != null )
             {
                 // Only reloads when the name differs from the initializer's; otherwise the
-                // initializer's assembly is reused.
+                // initializer's assembly is reused. The engine's name is then the last loaded.
                 if ( !System.String.Equals(lastAssemblyName, 
                                      engineAssemblyName, 
                                      System.StringComparison.OrdinalIgnoreCase ) )
@@ -193,6 +193,7 @@ namespace Microsoft.WizardFrameworkVS
                 // assembly.
                 if (assembly != null)
                 {
+                    lastAssemblyName = engineAssemblyName;
                     asmType = assembly.GetType(engine);
                     engineObject = (WizardEngine)System.Activator.CreateInstance(asmType, constructorParams);
                 }
@@ -217,8 +218,8 @@ namespace Microsoft.WizardFrameworkVS
             // Now load and run the UIObject.
             if ( ui != null && uiAssemblyName != null )
             {
-                // Compared with the initializer's assembly name only; when the engine's assembly
-                // was loaded differently, the UI reuses it only if no reload occurs.
+                // Compared with the name of the assembly loaded last, the engine's; the UI reuses
+                // that assembly only when it names the same one.
                 if (!System.String.Equals(lastAssemblyName, 
                                           uiAssemblyName, 
                                           System.StringComparison.OrdinalIgnoreCase) )
@@ -240,12 +241,16 @@ namespace Microsoft.WizardFrameworkVS
                 }
             }
 
-            // Execute the engine only if the UI reported OK.
-            if ( (DialogResult)wizardInputs.FindItem( Generic.wiTaskName, Generic.wiResult ) 
-                                        == DialogResult.OK )
+            // Execute the engine only if the UI reported OK. No result, as with no UI, is not OK;
+            // the IDE is then told that the wizard was cancelled.
+            if ( DialogResult.OK.Equals( wizardInputs.FindItem( Generic.wiTaskName, Generic.wiResult ) ) )
                     engineObject.Execute( wizardInputs );
+            else
+            {
+                wr = wizardResult.wizardResultCancel;
+                return;
+            }
         
-            // Success is reported even when the UI was cancelled and the engine did not run.
             wr = wizardResult.wizardResultSuccess;
         }
         #endregion
