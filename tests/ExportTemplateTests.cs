@@ -156,7 +156,10 @@ namespace Tests
                 Find<TreeView>(form, "itemsToExportTreeView").Nodes[0].Checked = true;
                 wizard.OnNext();
                 ListView references = Find<ListView>(form, "referencesListView");
-                Assert.Equal(new[] { "System", "Widgets, Version=1.2.0.0, Culture=neutral, PublicKeyToken=" }, references.Items.Cast<ListViewItem>().Select(i => i.Text));
+                Assert.Equal(new[] { "System", "Widgets, Version=1.2.0.0, Culture=neutral, PublicKeyToken=", "Ghost" }, references.Items.Cast<ListViewItem>().Select(i => i.Text));
+                Assert.False(Find<Label>(form, "referenceWarningLabel").Visible);
+                // An unresolved reference has no path, and is not warned of.
+                references.Items[2].Checked = true;
                 Assert.False(Find<Label>(form, "referenceWarningLabel").Visible);
                 references.Items[1].Checked = true;
                 Assert.True(Find<Label>(form, "referenceWarningLabel").Visible);

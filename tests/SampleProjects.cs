@@ -15,6 +15,7 @@ namespace Tests
   <ItemGroup>
     <Reference Include=""System"" />
     <Reference Include=""Widgets, Version=1.2.0.0, Culture=neutral, PublicKeyToken=null""><SpecificVersion>True</SpecificVersion><HintPath>lib\Widgets.dll</HintPath></Reference>
+    <Reference Include=""Ghost""><HintPath>lib\Ghost.dll</HintPath></Reference>
   </ItemGroup>
   <ItemGroup>
     <Compile Include=""Program.cs"" />

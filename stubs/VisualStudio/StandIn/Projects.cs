@@ -285,6 +285,8 @@ namespace IdeStandIn
             AssemblyName name = new AssemblyName(include);
             Name = name.Name;
             Path = hintPath ?? System.IO.Path.Combine(RuntimeEnvironment.GetRuntimeDirectory(), Name + ".dll");
+            // As in the IDE, an unresolved reference, whose file is not there, has no path.
+            Path = File.Exists(Path) ? Path : string.Empty;
             if (name.Version == null && File.Exists(Path))
             {
                 name = AssemblyName.GetAssemblyName(Path);

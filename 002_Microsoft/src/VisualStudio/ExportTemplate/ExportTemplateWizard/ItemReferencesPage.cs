@@ -164,6 +164,10 @@ namespace Microsoft.VisualStudio.ExportTemplate.ExportTemplateWizard
 
 						// Chop to dir and up two
 						string path = reference.Path;
+						// An unresolved reference has no path; like a web reference with none, it is
+						// never counted as non-framework.
+						if (string.IsNullOrEmpty(path))
+							continue;
 						// Going from the file to its folder and then one level up turns
 						// ...\Framework\v2.0\x.dll into ...\Framework, which can then be compared
 						// with frameworkPath.
@@ -183,6 +187,8 @@ namespace Microsoft.VisualStudio.ExportTemplate.ExportTemplateWizard
 							// resolves relative to the current directory and the existence test
 							// below usually fails, which raises the warning.
 							string compactFrameworkFolder = key == null ? "" : (string)key.GetValue("InstallDir", "");
+							if (key != null)
+								key.Close();
 							compactFrameworkFolder = Path.Combine(compactFrameworkFolder, @"..\..\SmartDevices\SDK");
 
 							compactFrameworkFolder = Path.GetFullPath(compactFrameworkFolder);
