@@ -284,10 +284,10 @@ namespace IdeStandIn
             DTE = dte;
             AssemblyName name = new AssemblyName(include);
             Name = name.Name;
-            Path = hintPath ?? System.IO.Path.Combine(RuntimeEnvironment.GetRuntimeDirectory(), Name + ".dll");
+            string path = hintPath ?? System.IO.Path.Combine(RuntimeEnvironment.GetRuntimeDirectory(), Name + ".dll");
             // As in the IDE, an unresolved reference, whose file is not there, has no path.
-            Path = File.Exists(Path) ? Path : string.Empty;
-            if (name.Version == null && File.Exists(Path))
+            Path = File.Exists(path) ? path : string.Empty;
+            if (name.Version == null && Path.Length > 0)
             {
                 name = AssemblyName.GetAssemblyName(Path);
             }
