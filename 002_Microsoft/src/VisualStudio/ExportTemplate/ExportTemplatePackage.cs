@@ -66,7 +66,7 @@ namespace Microsoft.VisualStudio.ExportTemplate
         public ExportTemplatePackage()
         {
             // Runs in the constructor, before the package is sited, so GetService here may return
-            // null; the menu command is registered once the package is sited (IntializeMenus).
+            // null; the menu command is registered once the package is sited (InitializeMenus).
             Application.EnableVisualStyles();
             IServiceContainer serviceContainer = GetService(typeof(IServiceContainer)) as IServiceContainer;
 
@@ -130,9 +130,7 @@ namespace Microsoft.VisualStudio.ExportTemplate
 
         public static string GetPackageString(uint stringId)
         {
-            // Copies the GUID because the call below takes it by ref.
-            Guid usethisGuid = new Guid(ExportTemplatePackage.guidExportTemplatePackage.ToByteArray());
-            return GetPackageString(stringId, usethisGuid);
+            return GetPackageString(stringId, guidExportTemplatePackage);
         }
 
         /// <summary>
@@ -360,14 +358,14 @@ namespace Microsoft.VisualStudio.ExportTemplate
             staticPackage = this;
 
             // Registers the Export Template command with the IDE's menu command service.
-            IntializeMenus();
+            InitializeMenus();
         }
 
         #endregion
 
         #region Private methods & functions
 
-        private void IntializeMenus()
+        private void InitializeMenus()
         {
             try
             {

@@ -182,7 +182,7 @@ namespace Microsoft.VisualStudio.ExportTemplate.ExportTemplateWizard
 						else
 						{
 							// Check if smart device
-							RegistryKey key = Registry.LocalMachine.OpenSubKey(((EnvDTE._DTE)reference.DTE).RegistryRoot, false);
+							RegistryKey key = Registry.LocalMachine.OpenSubKey(reference.DTE.RegistryRoot, false);
 							// When the registry key or InstallDir is missing, the empty string
 							// resolves relative to the current directory and the existence test
 							// below usually fails, which raises the warning.

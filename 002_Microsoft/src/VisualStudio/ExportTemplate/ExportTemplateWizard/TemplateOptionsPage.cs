@@ -50,7 +50,7 @@ namespace Microsoft.VisualStudio.ExportTemplate.ExportTemplateWizard
             Wizard.SetUserData("OutputLocation", zipPath);
 
             // Get the DTE interface
-            object dteObject = dte as Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
+            Microsoft.VisualStudio.OLE.Interop.IServiceProvider provider = dte as Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
 
             // Create GUIDs
             Guid UISHELL2Guid = typeof(IVsUIShell2).GUID;
@@ -58,7 +58,6 @@ namespace Microsoft.VisualStudio.ExportTemplate.ExportTemplateWizard
             // interface.
             Guid sidUIShell = typeof(IVsUIShell).GUID;
             IntPtr pUnk = IntPtr.Zero;
-            Microsoft.VisualStudio.OLE.Interop.IServiceProvider provider = (Microsoft.VisualStudio.OLE.Interop.IServiceProvider)dteObject;
             // Query for the object.
             int hr = provider.QueryService(ref sidUIShell,
                                            ref UISHELL2Guid, out pUnk);
@@ -149,13 +148,13 @@ namespace Microsoft.VisualStudio.ExportTemplate.ExportTemplateWizard
             }
             else
             {
-                string templateName = TemplateWizardForm.GetExportedTemplatesDirectory();
-                templateName = Path.Combine(templateName, this.txtTemplateName.Text + ".zip");
+                string outputLocation = TemplateWizardForm.GetExportedTemplatesDirectory();
+                outputLocation = Path.Combine(outputLocation, this.txtTemplateName.Text + ".zip");
 
                 // Names whose full archive path exceeds 255 characters are rejected, e.g. a
                 // 240-character templates directory leaves room for a name of up to 10 characters
                 // plus the backslash and ".zip".
-                if (templateName.Length > 255)
+                if (outputLocation.Length > 255)
                 {
                     this.Wizard.EnableButton(Microsoft.WizardFramework.ButtonType.Finish, false);
                     this.txtOutputLocation.Text = resourceManager.GetString("nameTooLong");
@@ -166,9 +165,9 @@ namespace Microsoft.VisualStudio.ExportTemplate.ExportTemplateWizard
                     // check, so the wizard data always keeps the last valid name and path while
                     // Finish is disabled for a bad one.
                     Wizard.SetUserData("TemplateName", this.txtTemplateName.Text);
-                    Wizard.SetUserData("OutputLocation", templateName);
+                    Wizard.SetUserData("OutputLocation", outputLocation);
 
-                    this.txtOutputLocation.Text = templateName;
+                    this.txtOutputLocation.Text = outputLocation;
                     this.Wizard.EnableButton(Microsoft.WizardFramework.ButtonType.Finish, true);
                 }
 
@@ -262,7 +261,7 @@ namespace Microsoft.VisualStudio.ExportTemplate.ExportTemplateWizard
                 {
                     // Cancelling the dialog is not an error, so only other COM failures reach the
                     // user.
-                    if (e.ErrorCode != (int)(Microsoft.VisualStudio.VSConstants.OLE_E_PROMPTSAVECANCELLED))
+                    if (e.ErrorCode != Microsoft.VisualStudio.VSConstants.OLE_E_PROMPTSAVECANCELLED)
                     {
                         // We want to show these errors...
                         string appTitle = resourceManager.GetString("appTitle");
