@@ -273,7 +273,6 @@ namespace Microsoft.WizardFramework
             MoveControls(i + 2, newStep.Top + newStep.Height + WizardSettings.OrientationPanelStepSeparator);
 
             WizardPage subPage = null;
-            int errorsCount = 0;
             int stepCount = Controls.Count;
             for (int subIndex = 0; subIndex < newPage.SubPageCount; subIndex++)
             {
@@ -292,7 +291,7 @@ namespace Microsoft.WizardFramework
                     }
                 }
                 else
-                    InsertStepAt(i + errorsCount + 2 + Controls.Count - stepCount, subPage);
+                    InsertStepAt(i + 2 + Controls.Count - stepCount, subPage);
             }
 
             return true;
@@ -322,7 +321,6 @@ namespace Microsoft.WizardFramework
             MoveControls(i + 1, newStep.Top + newStep.Height + WizardSettings.OrientationPanelStepSeparator);
 
             WizardPage subPage = null;
-            int errorsCount = 0;
             int stepCount = Controls.Count;
             for (int subIndex = 0; subIndex < newPage.SubPageCount; subIndex++)
             {
@@ -339,7 +337,7 @@ namespace Microsoft.WizardFramework
                     }
                 }
                 else
-                    InsertStepAt(i + errorsCount + 1 + Controls.Count - stepCount, subPage);
+                    InsertStepAt(i + 1 + Controls.Count - stepCount, subPage);
             }
 
             return true;
@@ -699,9 +697,9 @@ namespace Microsoft.WizardFramework
         protected override void OnSystemColorsChanged(EventArgs e)
         {
           WizardSettings.InitFontRegular(this);
-          // The height is scaled from the font height with integer division. Example: FontHeight
-          // 15 gives 270 / 13 = 20.
-          Height = (FontHeight * 18) / 13;
+          // The step height is scaled from the font height with integer division. Example:
+          // FontHeight 15 gives 15 * 18 / 13 = 20.
+          Height = (FontHeight * WizardSettings.OrientationPanelStepHeight) / 13;
           this.ForeColor = WizardSettings.OrientationPanelForegroundColor;
           // Reassigning Selected reapplies the background for the new system colors.
           this.Selected = _selected;

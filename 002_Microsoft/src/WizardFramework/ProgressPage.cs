@@ -10,7 +10,7 @@ namespace Microsoft.WizardFramework
 		/// <summary>
 		/// Keeps the auto-sized status panel at least 50 pixels tall even when StatusText is empty.
 		/// </summary>
-		private const int MinimumProgressBarHeight = 50;
+		private const int MinimumStatusPanelHeight = 50;
 		private ProgressStatusPanel _progressStatusPanel;
 
 		private System.ComponentModel.Container components = null;
@@ -129,7 +129,7 @@ namespace Microsoft.WizardFramework
 			this._progressStatusPanel.Dock = DockStyle.Top;
 			this._progressStatusPanel.Location = new System.Drawing.Point(0, 0);
 			this._progressStatusPanel.Margin = new Padding(0);
-			this._progressStatusPanel.MinimumSize = new Size(0, MinimumProgressBarHeight);
+			this._progressStatusPanel.MinimumSize = new Size(0, MinimumStatusPanelHeight);
 			this._progressStatusPanel.Name = "_progressStatusPanel";
 			this._progressStatusPanel.Padding = new Padding(0, 0, 0, 7);
 			this._progressStatusPanel.Size = new System.Drawing.Size(500, 50);

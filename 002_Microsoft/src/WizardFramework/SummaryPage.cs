@@ -67,8 +67,8 @@ namespace Microsoft.WizardFramework
         /// <param name="page">page to add the actions from.</param>
         private void AddActions(WizardPage page)
         {
-            // The indent grows with page depth; for example, level 2 with 360 twips per level
-            // gives 720 twips.
+            // The indent grows with page depth; for example, level 2 with 288 twips per level
+            // gives 576 twips.
             int lineIndentation;
 
             // The exact type is compared, so classes derived from BranchPage do not take this
