@@ -156,8 +156,7 @@ namespace Microsoft.WizardFrameworkVS
             {
                 Resources.Culture = new CultureInfo(_app.LocaleID);
                 // Initialize service Provider
-                IOleServiceProvider serviceProv = null;
-                serviceProv = _app as IOleServiceProvider;
+                IOleServiceProvider serviceProv = _app as IOleServiceProvider;
                 if (serviceProv != null)
                 {
                     this._serviceProvider = new ServiceProvider(serviceProv);
@@ -192,8 +191,7 @@ namespace Microsoft.WizardFrameworkVS
             }
 
             // Initialize service Provider
-            IOleServiceProvider serviceProv = null;
-            serviceProv = this._app as IOleServiceProvider;
+            IOleServiceProvider serviceProv = this._app as IOleServiceProvider;
             if (serviceProv != null)
             {
                 this._serviceProvider = new ServiceProvider(serviceProv);
@@ -216,33 +214,30 @@ namespace Microsoft.WizardFrameworkVS
             // font (see GraphicsUnit.Pixel below).
             float fontSize = -logFont.lfHeight;
 
-            FontStyle m_fStyle = FontStyle.Regular;
+            FontStyle style = FontStyle.Regular;
             if (logFont.lfItalic > 0)
             {
-                m_fStyle |= FontStyle.Italic;
+                style |= FontStyle.Italic;
             }
             if (logFont.lfUnderline > 0)
             {
-                m_fStyle |= FontStyle.Underline;
+                style |= FontStyle.Underline;
             }
             if (logFont.lfStrikeOut > 0)
             {
-                m_fStyle |= FontStyle.Strikeout;
+                style |= FontStyle.Strikeout;
             }
             // Weight 400 is normal, so any heavier weight counts as bold, e.g. 600 or 700.
             if (logFont.lfWeight > 400)
             {
-                m_fStyle |= FontStyle.Bold;
+                style |= FontStyle.Bold;
             }
 
-            GraphicsUnit unit = GraphicsUnit.Pixel;
-            byte charSet = logFont.lfCharSet;
-
-            return new Font(familyName, fontSize, m_fStyle, unit, charSet);
+            return new Font(familyName, fontSize, style, GraphicsUnit.Pixel, logFont.lfCharSet);
         }
         #endregion
 
-        #region Wisard Form Framework overrides
+        #region Wizard Form Framework overrides
 
         // Overridden to provide a GrayText color suitable for current VS environment color
         public sealed override bool GetOrientationPanelBackColor(ref Color color)
